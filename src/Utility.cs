@@ -48,6 +48,8 @@ public class Utility : MonoBehaviour {
 	}
 	
 	public void Init(){
+		if(CrossPromoOldGUI.instance == null)
+			CrossPromo();
 	}
 	
 	void Start () {
