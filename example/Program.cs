@@ -53,7 +53,7 @@ public static class Program {
 			Engine.Frame();
 	}
 
-	// One typed command, then its frames; the screen is printed each time it changes.
+	// One typed command, then its frames; the screen is printed each time it changes, and once at least.
 	public static void Run (string line) {
 		string[] words = line.Trim().Split(' ', 2);
 		string arg = words.Length > 1 ? words[1] : string.Empty;
@@ -105,7 +105,7 @@ public static class Program {
 			}
 		}
 		if (!printed && !Engine.quit)
-			Console.WriteLine("(screen unchanged)");
+			Console.WriteLine(shown);
 	}
 
 	// A click at "X Y", or on the centre of the last drawn button with that caption.
