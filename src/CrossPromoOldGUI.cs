@@ -87,6 +87,8 @@ public class CrossPromoOldGUI : MonoBehaviour {
   IEnumerator setThumb (){
     WWW www = new WWW (thumbURL);
     yield return www;
+    if(www.error != null)
+      yield break;
     image = www.texture;
     loaded = true;
   }
