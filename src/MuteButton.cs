@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MuteButton : MonoBehaviour {
 	
-	bool sound = false;
+	bool muted = false;
 	private GUISkin gS;
 	private Texture2D googlePlayImage;
 	private int relWidth;
@@ -46,8 +46,8 @@ public class MuteButton : MonoBehaviour {
 		GUI.color = new Color(1,1,1,0);
         
 		if(GUI.Button(new Rect(40*0,40*0,40,40),string.Empty)){
-			sound = !sound;
-			if(sound){
+			muted = !muted;
+			if(muted){
 				AudioListener.volume = 0;
 				tex = ButtonUnmute;
 			}else {
