@@ -28,9 +28,7 @@ public class MenuGameOver : MonoBehaviour {
 		case 3:gameLink = "market://details?id=com.ZalneTor.RacingCity2";
 			break;
 		}
-		string n = r+string.Empty;
-		
-		gameIcon = Resources.Load(n, typeof(Texture2D)) as Texture2D;
+		gameIcon = Resources.Load(r.ToString(), typeof(Texture2D)) as Texture2D;
 		
 	}
 	
