@@ -42,10 +42,10 @@ public class MuteButton : MonoBehaviour {
 		relWidth = (int) (Screen.width*.1f);
 		relHeight = (int) (Screen.height*.1f);
 
-		GUI.DrawTexture(new Rect(40*0,40*0,40,40),tex);
+		GUI.DrawTexture(new Rect(0,0,40,40),tex);
 		GUI.color = new Color(1,1,1,0);
         
-		if(GUI.Button(new Rect(40*0,40*0,40,40),string.Empty)){
+		if(GUI.Button(new Rect(0,0,40,40),string.Empty)){
 			muted = !muted;
 			if(muted){
 				AudioListener.volume = 0;
