@@ -27,7 +27,6 @@ public class CrossPromoOldGUI : MonoBehaviour {
 	}
 
 	IEnumerator Start () {
-    hide = true;
     hide = false;
     
     WWW www;
